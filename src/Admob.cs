@@ -118,6 +118,9 @@ public class Admob : MonoBehaviour {
 		DThread st = new DThread();
 		Thread t = new Thread(st.run);
 		t.Start();
+		
+		bannerView = new BannerView("ca-app-pub-0000000000000000/0000000000", AdSize.Banner, AdPosition.Bottom);
+		bannerView.LoadAd(new AdRequest.Builder().Build());
 	}
 	
 	void OnDestroy()
@@ -126,13 +129,12 @@ public class Admob : MonoBehaviour {
 	
 	public void ShowAdmob()
 	{
-		
+		bannerView.Show();
 	}
 	
 	public void HideAdmob()
 	{
-		
-		
+		bannerView.Hide();
 	}
 	
 	public bool getPause()

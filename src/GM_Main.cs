@@ -193,6 +193,8 @@ public class GM_Main : MonoBehaviour {
 
     public void SetGoogleLogOff()
     {
+        sb.SetGooglePlusLogin(false);
+        sb.Save();
     }
 
     public void Achievement()

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Plays the game in a console: reads one command a line (click NAME, key escape, press NAME,
+/// drag CARD TARGET, choose LANGUAGE, wait SECONDS, background, foreground, quit) and prints the screen
+/// after each.
+/// </summary>
+public static class Program
+{
+	public static void Main()
+	{
+		Console.Write(Game.Start());
+		string line;
+		while (!Engine.bQuit && (line = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + line);
+			Console.Write(Game.Do(line));
+		}
+		// The game's heartbeat thread never ends by itself.
+		Environment.Exit(0);
+	}
+}
