@@ -53,8 +53,9 @@ static class Play
 		foreach (string name in names)
 		{
 			CardGame.Card card = Card(name);
-			card.Deck.Draw(to, card);
-			card.bUsed = true;
+			if (card.Deck == to) card.MoveToLast();
+			else card.Deck.Draw(to, card);
+			card.bUsed = to.bUpdate = true;
 		}
 	}
 

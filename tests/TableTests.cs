@@ -69,7 +69,7 @@ public class TableTests
 
 		Game.Do("drag ks Deck1");
 		Assert.Equal("ks qh", Play.Names(game.oGameDecks[0]));
-		Assert.True(game.oGameDecks[1].TopCard.Enabled);
+		Assert.All(game.oGameDecks[1].cards.TakeLast(1), top => Assert.True(top.Enabled));
 		Assert.Equal(0, CardGame.nScore);
 	}
 
