@@ -27,8 +27,9 @@ public class CardDragDrop : MonoBehaviour {
 				return;
 			
 			// From a tableau pile the card takes every card above it; elsewhere only the top card moves.
+			int nIndex = oSrcDeck.Cards.IndexOf(oCurrentCard);
 			if (oSrcDeck.nDeckScoreLevel == CardGame.DeckScoreLevel.Score_Tableau)
-				oPicked.AddRange(oSrcDeck.Cards.GetRange(oSrcDeck.Cards.IndexOf(oCurrentCard), oSrcDeck.Cards.Count - oSrcDeck.Cards.IndexOf(oCurrentCard)));
+				oPicked.AddRange(oSrcDeck.Cards.GetRange(nIndex, oSrcDeck.Cards.Count - nIndex));
 			else if (oCurrentCard == oSrcDeck.TopCard)
 				oPicked.Add(oCurrentCard);
 			

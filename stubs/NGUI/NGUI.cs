@@ -82,7 +82,7 @@ public class EventDelegate
 
 	public void Execute(object arg)
 	{
-		MethodInfo m = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		MethodInfo m = Engine.Method(mTarget.GetType(), mMethodName);
 		m.Invoke(mTarget, m.GetParameters().Length == 0 ? null : new[] { arg });
 	}
 }

@@ -31,6 +31,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
 		static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 		static List<Routine> routines = new List<Routine>();
+		static Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static bool bBuilding;
 		static int nFrame;
 
@@ -139,12 +140,21 @@ namespace UnityEngine
 			foreach (Transform child in g.transform.children.ToList()) Awaken(child.gameObject);
 		}
 
+		/// <summary>A script's method by name, of any access, looked up once for each type.</summary>
+		internal static MethodInfo Method(Type type, string name)
+		{
+			KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+			MethodInfo m;
+			if (methods.TryGetValue(key, out m)) return m;
+			for (Type t = type; m == null && t != typeof(Behaviour); t = t.BaseType)
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name);
+			return methods[key] = m;
+		}
+
 		/// <summary>Calls a script's message by name, if it has one; an exception is printed and the loop goes on.</summary>
 		internal static void Call(Behaviour b, string method, object value = null)
 		{
-			MethodInfo m = null;
-			for (Type t = b.GetType(); m == null && t != typeof(Behaviour); t = t.BaseType)
-				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == method);
+			MethodInfo m = Method(b.GetType(), method);
 			if (m == null) return;
 			try
 			{

@@ -83,6 +83,7 @@ namespace UnityEngine
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
 		internal bool bActive = true, bScene = true, bKeep, bDestroyed;
+		static Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
 
 		public GameObject(string name)
 		{
@@ -111,8 +112,11 @@ namespace UnityEngine
 
 		public Component AddComponent(string className)
 		{
-			return AddComponent(AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-				.First(t => t.Name == className && typeof(Component).IsAssignableFrom(t)));
+			Type type;
+			if (!componentTypes.TryGetValue(className, out type))
+				componentTypes[className] = type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+					.First(t => t.Name == className && typeof(Component).IsAssignableFrom(t));
+			return AddComponent(type);
 		}
 
 		Component AddComponent(Type type)
