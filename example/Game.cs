@@ -54,7 +54,13 @@ public static class Game
 			case "choose1":
 				GameObject language = GameObject.Find("Language");
 				if (language == null) break;
-				language.GetComponent<UIPopupList>().value = words[1];
+				UIPopupList list = language.GetComponent<UIPopupList>();
+				if (!list.items.Contains(words[1]))
+				{
+					Engine.Print("no language " + words[1] + " here, only " + string.Join(", ", list.items));
+					break;
+				}
+				list.value = words[1];
 				language.GetComponent<LanguageSelectionScript>().OnLanguageSelection();
 				break;
 			case "wait1":

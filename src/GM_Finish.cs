@@ -135,6 +135,7 @@ public class GM_Finish : MonoBehaviour {
 	public void RestartGame()
 	{
 		Time.timeScale = 1;
+		CardGame.nScore = 0;
 		Application.LoadLevel(1);	
 	}
 	

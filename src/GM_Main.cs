@@ -121,6 +121,7 @@ public class GM_Main : MonoBehaviour {
     {
         sb.nCurrentStage = 1;
         sb.Save();
+        CardGame.nScore = 0;
         // Scene index 1 is the game scene for both new and continued games.
         Application.LoadLevel(1);
     }

@@ -7,6 +7,7 @@ public class FinishHelpTests
 	public void FinishCountsTheWinShowsAndReportsTheScoreAndWiresItsButtons()
 	{
 		Play.Launch(("CurrentScore", 345), ("SuccessCount", 9), ("CurrentStage", 2));
+		CardGame.nScore = 345;
 		Application.LoadLevel(2);
 		string screen = Game.Do("wait 1");
 		Assert.Equal(10, PlayerPrefs.GetInt("SuccessCount"));
@@ -20,7 +21,9 @@ public class FinishHelpTests
 
 		Assert.Contains("play games: leaderboard screen", Game.Do("click RankingScreen"));
 		Assert.Contains("open http://stats.example/jsp/ad/ad_google_friburger.jsp", Game.Do("click Ad"));
-		Assert.Contains("scene 1 loaded", Game.Do("click Retry"));
+		screen = Game.Do("click Retry");
+		Assert.Contains("scene 1 loaded", screen);
+		Assert.Contains("Score : 0", screen);
 		Application.LoadLevel(2);
 		Game.Do("wait 1");
 		Assert.Contains("application quit", Game.Do("click Quit"));

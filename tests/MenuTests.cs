@@ -19,10 +19,13 @@ public class MenuTests
 		Assert.Contains("scene 1 loaded", Game.Do("click PlayGame"));
 
 		Play.Launch(("CurrentStage", 3));
+		CardGame.nScore = 570;
 		string screen = Game.Do("click PlayGame");
 		Assert.Contains("popup open: NewGamePopup", screen);
 		Assert.Contains("label Message: Start a new game?", screen);
-		Assert.Contains("scene 1 loaded", Game.Do("click OK"));
+		screen = Game.Do("click OK");
+		Assert.Contains("scene 1 loaded", screen);
+		Assert.Contains("Score : 0", screen);
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentStage"));
 	}
 
