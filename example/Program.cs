@@ -17,7 +17,8 @@ public static class Program
 			Console.WriteLine("> " + line);
 			Console.Write(Game.Do(line));
 		}
-		// The game's heartbeat thread never ends by itself.
+		Engine.Shutdown();
+		// The heartbeat thread, stopped as its Admob is destroyed, ends only after its minute's sleep.
 		Environment.Exit(0);
 	}
 }

@@ -20,11 +20,11 @@ class DThread {
 	}
 	
 	/// <summary>
-	/// Runs for the life of the thread. It waits 60 seconds after every pass, even a paused one.
+	/// Runs until stopthread is set. It waits 60 seconds after every pass, even a paused one.
 	/// </summary>
 	public void run()
 	{
-		while (true)
+		while (!stopthread)
 		{
 			if (Admob.paused == false)
 			{
@@ -48,7 +48,7 @@ class DThread {
 			// The body is one space, so ContentLength is 1.
 			String PostData = " ";
 
-			HttpWebRequest myRequest = (HttpWebRequest)HttpWebRequest.Create("http://stats.example/FriUserMonitor.do");
+			HttpWebRequest myRequest = (HttpWebRequest)HttpWebRequest.Create("https://stats.example/FriUserMonitor.do");
 			
 			byte[] data = Encoding.UTF8.GetBytes(PostData); 
 
@@ -86,6 +86,8 @@ public class Admob : MonoBehaviour {
 	
     private static GoogleMobileAds.Api.BannerView bannerView;
 	
+	private DThread st;
+	
 	static public bool paused = false;
 	
 	void OnApplicationPause(bool pause)
@@ -115,7 +117,7 @@ public class Admob : MonoBehaviour {
 		// thread reads.
 		deviceUniqueIdentifier = SystemInfo.deviceUniqueIdentifier;
 		
-		DThread st = new DThread();
+		st = new DThread();
 		Thread t = new Thread(st.run);
 		t.Start();
 		
@@ -125,6 +127,7 @@ public class Admob : MonoBehaviour {
 	
 	void OnDestroy()
 	{
+		if (st != null) st.stopthread = true;
 	}
 	
 	public void ShowAdmob()

@@ -35,41 +35,41 @@ public class GM_Finish : MonoBehaviour {
 				Social.ReportProgress("ACHIEVEMENT_ID_SUCCESS_100", sb.SuccessCount, OnAddRanking);
 			}
 			
-			// Every stage threshold at or above the current stage is reported with the current
-			// score. At stage 3, STAGE_3 through STAGE_60 are all sent.
-			if (sb.nCurrentStage <= 1)
+			// Every stage threshold up to the current stage is reported with the current
+			// score. At stage 3, STAGE_1 through STAGE_3 are sent.
+			if (sb.nCurrentStage >= 1)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_1", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 2)
+			if (sb.nCurrentStage >= 2)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_2", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 3)
+			if (sb.nCurrentStage >= 3)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_3", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 4)
+			if (sb.nCurrentStage >= 4)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_4", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 5)
+			if (sb.nCurrentStage >= 5)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_5", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 10)
+			if (sb.nCurrentStage >= 10)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_10", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 15)
+			if (sb.nCurrentStage >= 15)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_15", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 30)
+			if (sb.nCurrentStage >= 30)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_30", sb.nCurrentScore, OnAddRanking);
 			}
-			if (sb.nCurrentStage <= 60)
+			if (sb.nCurrentStage >= 60)
 			{
 				Social.ReportProgress("ACHIEVEMENT_ID_STAGE_60", sb.nCurrentScore, OnAddRanking);
 			}
@@ -97,7 +97,7 @@ public class GM_Finish : MonoBehaviour {
 			
 		bool forceON = false;
 		// GetComponentsInChildren skips inactive objects by default, so an inactive button group
-		// yields nothing until it is switched on.
+		// is switched on to collect its labels, then switched off again.
 		if(lbArrays.Length ==0)
 		{
 			objButtons.SetActive(true);
@@ -111,6 +111,10 @@ public class GM_Finish : MonoBehaviour {
 			// Each label's text is looked up by its game object's name.
 			lb.text = mu.getString(lb.gameObject.name);
 		}	
+		if (forceON)
+		{
+			objButtons.SetActive(false);
+		}
 		
 		
 		if (lbScore != null)

@@ -174,8 +174,7 @@ public class OptionScript : MonoBehaviour {
             if (btnGoogle != null)
             {
                 btnGoogle.normalSprite = "option_on";
-                // lbGoogle is used without a null check here, unlike in UpdateLanguage.
-                lbGoogle.text = multilang.getString("On");
+                if (lbGoogle != null) lbGoogle.text = multilang.getString("On");
             }
             PlayGamesPlatform.Activate();
             PlayGamesLocalUser localUser = new PlayGamesLocalUser(PlayGamesPlatform.Instance);
@@ -189,7 +188,7 @@ public class OptionScript : MonoBehaviour {
             if (btnGoogle != null)
             {
                 btnGoogle.normalSprite = "option_off";
-                lbGoogle.text = multilang.getString("Off");
+                if (lbGoogle != null) lbGoogle.text = multilang.getString("Off");
             }
         }
 

@@ -17,7 +17,8 @@ public class FinishHelpTests
 		Assert.Contains("play games: score 345 to LEADERBOARD_ID reported", screen);
 		Assert.Contains("play games: progress 10 of ACHIEVEMENT_ID_SUCCESS_10 reported", screen);
 		Assert.Contains("play games: progress 345 of ACHIEVEMENT_ID_STAGE_2 reported", screen);
-		Assert.DoesNotContain("ACHIEVEMENT_ID_STAGE_1 ", screen);
+		Assert.Contains("play games: progress 345 of ACHIEVEMENT_ID_STAGE_1 reported", screen);
+		Assert.DoesNotContain("ACHIEVEMENT_ID_STAGE_3", screen);
 
 		Assert.Contains("play games: leaderboard screen", Game.Do("click RankingScreen"));
 		Assert.Contains("open http://stats.example/jsp/ad/ad_google_friburger.jsp", Game.Do("click Ad"));

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -10,15 +12,17 @@ using Xunit;
 public class HeartbeatTests
 {
 	[Fact]
-	public void TheHeartbeatReachesTheStatsServerThroughTheProxy()
+	public void TheHeartbeatReachesTheStatsServerOverHttpsThroughTheProxy()
 	{
+		string pem = Path.GetTempFileName();
+		X509Certificate2 certificate = StatsServer.Certificate(pem);
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		StringWriter log = new StringWriter();
 		TextWriter shared = TextWriter.Synchronized(log);
 		new Thread(() =>
 		{
-			try { StatsServer.Serve(listener, shared); }
+			try { StatsServer.Serve(listener, certificate, shared); }
 			catch (SocketException) { }
 		}) { IsBackground = true }.Start();
 
@@ -28,7 +32,8 @@ public class HeartbeatTests
 			RedirectStandardOutput = true,
 			RedirectStandardError = true,
 		};
-		start.Environment["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+		start.Environment["https_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+		start.Environment["SSL_CERT_FILE"] = pem;
 		using (Process game = Process.Start(start))
 		{
 			game.StandardInput.WriteLine("wait 1");
@@ -38,8 +43,22 @@ public class HeartbeatTests
 		}
 		listener.Stop();
 		string entry = log.ToString();
-		Assert.Contains("POST http://stats.example/FriUserMonitor.do HTTP/1.1", entry);
+		Assert.Contains(" stats.example:443 POST /FriUserMonitor.do HTTP/1.1", entry);
 		Assert.Contains(" deviceUuid=" + SystemInfo.deviceUniqueIdentifier + " appNm=SolitaireUnity regNm=user bActive=Y (heartbeat 1 from this device)", entry);
+	}
+
+	[Fact]
+	public void QuittingStopsTheHeartbeatThread()
+	{
+		Play.Launch();
+		object heartbeat = typeof(Admob).GetField("st", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameObject.Find("Admob").GetComponent<Admob>());
+		Game.Do("quit");
+		Engine.Shutdown();
+		// A fresh launch after this one keeps its own Admob again.
+		typeof(Admob).GetField("COUNT", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		Thread run = new Thread(() => heartbeat.GetType().GetMethod("run").Invoke(heartbeat, null)) { IsBackground = true };
+		run.Start();
+		Assert.True(run.Join(5000));
 	}
 
 	[Fact]

@@ -207,6 +207,12 @@ namespace UnityEngine
 			objects.Remove(g);
 		}
 
+		/// <summary>Destroys every object, kept ones too, as the engine does when the application quits.</summary>
+		public static void Shutdown()
+		{
+			foreach (GameObject g in objects.ToList()) if (g.transform.parent == null) Destroy(g);
+		}
+
 		/// <summary>Loads the scene asked for: the scene's objects go, but for those kept on load.</summary>
 		static void LoadLevel()
 		{
