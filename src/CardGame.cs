@@ -58,15 +58,13 @@ public class CardGame : MonoBehaviour {
 	{
 		// Minutes wrap at 60, so a 61-minute game shows 01:xx.
 		TimeSpan t = TimeSpan.FromSeconds(Mathf.RoundToInt(Time.time - startTime));
-		string remTime = String.Format("Time: {0:D2}:{1:D2}", t.Minutes, t.Seconds);
-		return remTime;
+		return String.Format("Time: {0:D2}:{1:D2}", t.Minutes, t.Seconds);
 	}  
 	  
 	private string FinalTime()
 	{
 		TimeSpan t = TimeSpan.FromSeconds(Mathf.RoundToInt(endTime - startTime));
-		string remTime = String.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
-		return remTime;
+		return String.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
 	}  	
 	
 	
@@ -81,9 +79,7 @@ public class CardGame : MonoBehaviour {
 			Camera.main.audio.mute = true;
 		}
 		instance = this;
-		int seedX = (int)DateTime.Now.Ticks;
-		
-		random = new System.Random(seedX);
+		random = new System.Random((int)DateTime.Now.Ticks);
 
 
 		// Only the draw pile creates cards (one 52-card deck, no wild cards); every other deck
@@ -1013,8 +1009,7 @@ public class CardGame : MonoBehaviour {
 			}			
 			else //face down card
 			{
-				string pTexNameBack = string.Format ("Cards/back1", new object[]{});
-				Texture2D pTexBack = Resources.Load(pTexNameBack) as Texture2D;
+				Texture2D pTexBack = Resources.Load("Cards/back1") as Texture2D;
 				if (pTexBack != null)
 				{
 					Material mat3 = gameobject.renderer.materials[1];
@@ -1075,9 +1070,6 @@ public class CardGame : MonoBehaviour {
 		string oMsg = string.Empty;
 		
 		GUI.skin = oGUI2;
-		oMsg = string.Empty;
-		
-		oMsg = string.Empty;
 		
 		GUI.skin = oGUI1;
 		GUI.color = Color.white;		
@@ -1116,7 +1108,7 @@ public class CardGame : MonoBehaviour {
 		{						
 			GUI.Label (new Rect (Screen.width / 21 * 15, Screen.height / 11 * 8.2f, Screen.width / 3, Screen.height / 10), CurrentTime());
 			
-			oMsg = String.Format("Score : " + nScore.ToString());				
+			oMsg = "Score : " + nScore.ToString();				
 			GUI.Label (new Rect (Screen.width / 21 * 15, Screen.height / 11 * 9, Screen.width / 3, Screen.height / 10), oMsg);					
 		}
 			
