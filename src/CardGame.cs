@@ -179,7 +179,7 @@ public class CardGame : MonoBehaviour {
 		return null;
 	}
 	
-	public void vProcDrop(string oName, GameObject gameObject, Card oSrcCard, out Deck oDeck, out Card oDestCard)
+	public void vProcDrop(string oName, GameObject oTarget, Card oSrcCard, out Deck oDeck, out Card oDestCard)
 	{
 		oDeck = null;
 		oDestCard = null;
@@ -194,7 +194,7 @@ public class CardGame : MonoBehaviour {
 		}
 		else
 		{
-			CardDragDrop pDD = (CardDragDrop)gameObject.GetComponent("CardDragDrop");
+			CardDragDrop pDD = (CardDragDrop)oTarget.GetComponent("CardDragDrop");
 			oDestCard = pDD.oCurrentCard;
 		}
 	}
@@ -570,13 +570,13 @@ public class CardGame : MonoBehaviour {
 		
 		public void vSetTransform(float fX, float fY, float fZ)
 		{
-			float fXGap = 0.19f;
+			float fZGap = 0.19f;
 			foreach	(Card oCard in Cards)
 			{
-				// Subtracting a negative adds: each card sits 0.19 further along z and 0.001
-				// higher in y than the one before, so later cards draw on top.
-				fZ -= -fXGap;
-				fY -= -0.001f;
+				// Each card sits 0.19 further along z and 0.001 higher in y than the one before, so
+				// later cards draw on top.
+				fZ += fZGap;
+				fY += 0.001f;
 				oCard.gameobject.transform.position = new Vector3(fX, fY, fZ);
 				
 				oCard.oCollider.enabled = true;	
@@ -598,7 +598,7 @@ public class CardGame : MonoBehaviour {
 		{
 			foreach	(Card oCard in Cards)
 			{
-				fY -= -0.001f;
+				fY += 0.001f;
 				oCard.gameobject.transform.position = new Vector3(fX, fY, fZ);
 				oCard.oCollider.enabled = true;	
 				oCard.enabled = bflip;
@@ -612,7 +612,7 @@ public class CardGame : MonoBehaviour {
 			int nOffset = 0;
 			foreach	(Card oCard in Cards)
 			{
-				fY -= -0.001f;
+				fY += 0.001f;
 				if (nOffset > 0)
 				{
 					// The first face-up card keeps fX; each later one is 0.3 further left, so
@@ -856,9 +856,9 @@ public class CardGame : MonoBehaviour {
 		/// The card's model, drag component and collider are created here, so each Card owns one
 		/// scene object.
 		/// </summary>
-		public Card(int tnumber, CardSuit tsuit, Deck tdeck, bool tEnabled, CardGame otp)
+		public Card(int tnumber, CardSuit tsuit, Deck tdeck, bool tEnabled, CardGame tgame)
 		{
-			oParent = otp;
+			oParent = tgame;
 			enabled = tEnabled;
 			rank = (CardRank)tnumber;
 			suit = tsuit;
@@ -1003,8 +1003,8 @@ public class CardGame : MonoBehaviour {
 				Texture2D pTex = Resources.Load(pTexName) as Texture2D;
 				if (pTex != null)
 				{
-					Material mat3 = gameobject.renderer.materials[1];
-					mat3.mainTexture = pTex;
+					Material pMat = gameobject.renderer.materials[1];
+					pMat.mainTexture = pTex;
 				}
 			}			
 			else //face down card
@@ -1012,8 +1012,8 @@ public class CardGame : MonoBehaviour {
 				Texture2D pTexBack = Resources.Load("Cards/back1") as Texture2D;
 				if (pTexBack != null)
 				{
-					Material mat3 = gameobject.renderer.materials[1];
-					mat3.mainTexture = pTexBack;
+					Material pMat = gameobject.renderer.materials[1];
+					pMat.mainTexture = pTexBack;
 				}
 			}
 		}

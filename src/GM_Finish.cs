@@ -91,7 +91,7 @@ public class GM_Finish : MonoBehaviour {
 			MultiLanguageScript.LoadLanguage();
 		}
 
-		MultiLanguageScript mu = MultiLanguageScript.constmultilang;
+		MultiLanguageScript multilang = MultiLanguageScript.constmultilang;
 		
 		UILabel[] lbArrays = objButtons.GetComponentsInChildren<UILabel>();
 			
@@ -109,7 +109,7 @@ public class GM_Finish : MonoBehaviour {
 		foreach (UILabel lb in lbArrays)
 		{
 			// Each label's text is looked up by its game object's name.
-			lb.text = mu.getString(lb.gameObject.name);
+			lb.text = multilang.getString(lb.gameObject.name);
 		}	
 		if (forceON)
 		{
